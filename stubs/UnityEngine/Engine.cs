@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static int Frames { get; private set; }
         public static int Exceptions { get; private set; }
-        public static bool QuitRequested { get; internal set; }
+        public static bool QuitRequested { get; set; }
 
         public static bool SceneLoadPending
         {
