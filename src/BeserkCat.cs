@@ -50,7 +50,7 @@ public class BeserkCat : MonoBehaviour
 
         if (isBeserk == true && target == null)
         {
-            FindAndBerserk();
+            StartCoroutine(FindAndBerserk());
         }
     }
 

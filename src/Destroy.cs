@@ -22,5 +22,6 @@ public class Destroy : MonoBehaviour
     public void OnObjectClick(){
         Destroy(toolBar.selectedItem);
         toolBar.clicked = false;
+        toolBar.check = -1;
     }
 }

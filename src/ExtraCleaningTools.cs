@@ -25,6 +25,7 @@ public class ExtraCleaningTools : MonoBehaviour
                // the other bar.
                Destroy(toolbar.selectedItem);
                toolbar.check = -1;
+               toolbar.clicked = false;
         }
         
         else if(Swapped)
