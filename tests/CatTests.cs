@@ -21,8 +21,8 @@ public class CatTests : Play
         NoExceptions();
     }
 
-    [Fact]
-    public void AFedCatLeavesCountedAndScored()
+    // Fills a food and a water bowl as the first cat comes, then watches it until it leaves.
+    static (bool hungry, bool thirsty, bool ate, bool drank) FeedTheFirstCat()
     {
         Start("EndlessLevel");
         Do("press Food Bowl Btn", "click -3 0", "press Water Bowl Btn", "click 3 0", "wait 8", "press Food Btn", "click -3 0", "press Water Btn", "click 3 0");
@@ -36,12 +36,30 @@ public class CatTests : Play
             drank |= cat && cat.GetComponent<Animator>().GetBool("Drinking");
         }
         Assert.True(cat == null);
+        return (hungry, thirsty, ate, drank);
+    }
+
+    [Fact]
+    public void AFedCatLeavesCountedAndScored()
+    {
+        (bool hungry, bool thirsty, bool ate, bool drank) = FeedTheFirstCat();
         Assert.Equal((hungry, thirsty), (ate, drank));
         Assert.Equal("1/100000", Get<TextMeshProUGUI>("Cats Fed").text);
         int messes = Physics2D.OverlapCircleAll(Vector2.zero, float.MaxValue, LayerMask.GetMask("Contamination")).Length;
         Assert.Equal(200 - 100 * messes, Get<CleanlinessBar>("Cleanliness Score").Score);
         Assert.NotEqual(hungry, GameObject.Find("FoodBowl(Clone)").GetComponent<SpriteRenderer>().sprite.name == "filledFoodBowl");
         Assert.NotEqual(thirsty, GameObject.Find("WaterBowl(Clone)").GetComponent<SpriteRenderer>().sprite.name == "filledWaterBowl");
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AFedCatPoopsOnItsWayOut()
+    {
+        FeedTheFirstCat();
+        GameObject poop = GameObject.Find("Poop(Clone)");
+        Assert.Equal(LayerMask.NameToLayer("Contamination"), poop.layer);
+        Assert.InRange(poop.transform.position.x, -9, 3);
+        Assert.Equal(100, Get<CleanlinessBar>("Cleanliness Score").Score);
         NoExceptions();
     }
 
@@ -87,11 +105,5 @@ public class CatTests : Play
         Assert.True(first == null);
         Assert.True(next != null && next.CompareTag("Person"));
         NoExceptions();
-    }
-
-    [Fact]
-    public void AFedCatMayPoop()
-    {
-        Start("PedestrianMain");
     }
 }
