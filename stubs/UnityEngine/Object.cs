@@ -139,20 +139,21 @@ namespace UnityEngine
             return this.tag == tag;
         }
 
-        // A name holding '/' is a path from a root; only active objects are found.
+        // A name holding '/' is a path, from a root when it starts with '/'; only active objects
+        // are found.
         public static GameObject Find(string name)
         {
-            if (!name.Contains('/'))
+            string[] parts = name.TrimStart('/').Split('/');
+            return Engine.objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g.transform, parts, parts.Length - 1, name.StartsWith("/")));
+        }
+
+        static bool EndsWith(Transform obj, string[] parts, int last, bool fromRoot)
+        {
+            if (obj == null || obj.name != parts[last])
             {
-                return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+                return false;
             }
-            string[] parts = name.Trim('/').Split('/');
-            Transform found = Engine.objects.Where(g => g.transform.parent == null && g.name == parts[0]).Select(g => g.transform).FirstOrDefault();
-            for (int i = 1; i < parts.Length && found != null; i++)
-            {
-                found = found.Find(parts[i]);
-            }
-            return found != null && found.gameObject.activeInHierarchy ? found.gameObject : null;
+            return last == 0 ? !fromRoot || obj.parent == null : EndsWith(obj.parent, parts, last - 1, fromRoot);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
