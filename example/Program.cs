@@ -107,7 +107,7 @@ public static class Program
                 {
                     continue;
                 }
-                shown.Append($"{path} {obj.position} tag={obj.tag} layer={LayerMask.LayerToName(obj.gameObject.layer)}");
+                shown.Append($"{path} {obj.position} tag={obj.gameObject.tag} layer={LayerMask.LayerToName(obj.gameObject.layer)}");
                 SpriteRenderer renderer = obj.GetComponent<SpriteRenderer>();
                 Image image = obj.GetComponent<Image>();
                 TextMeshProUGUI label = obj.GetComponent<TextMeshProUGUI>();

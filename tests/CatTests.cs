@@ -99,7 +99,7 @@ public class CatTests : Play
         Assert.True(cat.GetComponent<Animator>().GetBool("Berserk"));
         Assert.Equal("beserkCat", cat.GetComponent<SpriteRenderer>().sprite.name);
         Transform first = cat.GetComponent<CatMovement>().destination;
-        Assert.Equal("Person", first.tag);
+        Assert.Equal("Person", first.gameObject.tag);
         Do("wait 7");
         Transform next = cat.GetComponent<CatMovement>().destination;
         Assert.True(first == null);

@@ -218,16 +218,10 @@ namespace UnityEngine
             random = new System.Random(seed);
         }
 
-        // The int form leaves out max.
+        // Leaves out max.
         public static int Range(int min, int max)
         {
             return max <= min ? min : random.Next(min, max);
-        }
-
-        // The float form takes max in.
-        public static float Range(float min, float max)
-        {
-            return min + (float)random.NextDouble() * (max - min);
         }
     }
 

@@ -29,7 +29,7 @@ namespace UnityEngine
         internal static double time;
         internal static bool mouseDown;
 
-        public static int Frames { get; private set; }
+        static int frames;
         public static int Exceptions { get; private set; }
         public static bool QuitRequested { get; set; }
 
@@ -96,7 +96,7 @@ namespace UnityEngine
         {
             Time.deltaTime = FrameTime * Time.timeScale;
             time += Time.deltaTime;
-            Frames++;
+            frames++;
             if (pendingScene != null)
             {
                 LoadPending();
@@ -123,7 +123,7 @@ namespace UnityEngine
             SendAll("Update");
             foreach (Coroutine coroutine in coroutines.ToList())
             {
-                if (coroutines.Contains(coroutine) && coroutine.resumeFrame < Frames && coroutine.resumeAt <= time + 1e-6)
+                if (coroutines.Contains(coroutine) && coroutine.resumeFrame < frames && coroutine.resumeAt <= time + 1e-6)
                 {
                     Resume(coroutine);
                 }
@@ -271,7 +271,7 @@ namespace UnityEngine
             }
             WaitForSeconds wait = coroutine.routine.Current as WaitForSeconds;
             coroutine.resumeAt = time + (wait != null ? wait.seconds : 0);
-            coroutine.resumeFrame = Frames;
+            coroutine.resumeFrame = frames;
         }
 
         internal static void Attach(GameObject obj, Component component)

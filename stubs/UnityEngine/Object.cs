@@ -66,16 +66,13 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
+        // A UI object is made with typeof(RectTransform).
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
             Engine.objects.Add(this);
             transform = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
             Engine.Attach(this, transform);
-            foreach (Type type in components.Where(t => t != typeof(RectTransform)))
-            {
-                AddComponent(type);
-            }
         }
 
         public Transform transform { get; private set; }
@@ -183,12 +180,6 @@ namespace UnityEngine
         {
             get { return gameObject.name; }
             set { gameObject.name = value; }
-        }
-
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public T GetComponent<T>()
