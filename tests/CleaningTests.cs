@@ -51,6 +51,24 @@ public class CleaningTests : Play
     }
 
     [Fact]
+    public void CleaningNeedsAToolAndSparesPests()
+    {
+        PlayerPrefs.SetInt("Stars2", 2);
+        Start("CleaningLvl");
+        Do("press Skip", "press Food Bowl Btn", "click -3 0", "press Food Btn", "click -3 0");
+        GameObject food = GameObject.Find("FoodBowl(Clone)");
+        WaitFor(() => food.layer == LayerMask.NameToLayer("Contamination"), 60);
+        Do("click -3 0", "press Food Btn", "click -3 0");
+        Assert.Equal("contaminatedPublicFoodBowl", Sprite(food));
+        Do("wait 20");
+        Assert.Equal(("Pests", "PestsFoodBowl"), (food.tag, Sprite(food)));
+        // The first press of the broom, the tool id it starts on, puts it down again.
+        Do("press Swap Btn", "press Broom Btn", "press Broom Btn", "click -3 0");
+        Assert.Equal(("Pests", "PestsFoodBowl"), (food.tag, Sprite(food)));
+        NoExceptions();
+    }
+
+    [Fact]
     public void MessCostsOnceAndCleaningRefills()
     {
         Start("EndlessLevel");

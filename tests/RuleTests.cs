@@ -52,17 +52,6 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void CleaningNeedsAToolAndSparesPests()
-    {
-        Start("PestLvl");
-        Do("wait 5.1", "click 2 1", "press Swap Btn", "press Broom Btn", "click 2 1");
-        GameObject bowl = GameObject.Find("Pest Bowl");
-        Assert.Equal(("Pests", "PestsFoodBowl"), (bowl.tag, bowl.GetComponent<SpriteRenderer>().sprite.name));
-        Assert.Equal(-100, Get<CleanlinessBar>("Cleanliness Score").Score);
-        NoExceptions();
-    }
-
-    [Fact]
     public void StagnationWaitsWhileABowlIsReserved()
     {
         Start("PestLvl");
