@@ -77,6 +77,8 @@ public class MenuTests : Play
         Do("key Escape", "press Main Menu");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(1, Time.timeScale);
+        Do("press Level 0", "press Close Tutorial", "key Escape", "press Exit Game");
+        Assert.True(Engine.QuitRequested);
         NoExceptions();
     }
 
