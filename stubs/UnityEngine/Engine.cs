@@ -66,7 +66,8 @@ namespace UnityEngine
         }
 
         // Selects the active, enabled, interactable button whose path ends with the name; its
-        // onClick runs in the next frame, before the Updates. Returns null, or why it could not.
+        // onClick runs in the next frame, after the fixed step and before the Updates, as on a
+        // release. Returns null, or why it could not.
         public static string Press(string name)
         {
             Button button = objects.Where(g => g.activeInHierarchy && ("/" + Path(g)).EndsWith("/" + name)).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b);
@@ -97,6 +98,8 @@ namespace UnityEngine
             Time.deltaTime = FrameTime * Time.timeScale;
             time += Time.deltaTime;
             frames++;
+            // A scene asked for replaces the current one, then Start, the fixed step with its
+            // triggers, the pressed buttons, Update, coroutines, and the destroyed objects go.
             if (pendingScene != null)
             {
                 LoadPending();
