@@ -7,11 +7,6 @@ using Xunit;
 
 public class CleaningTests : Play
 {
-    static string Sprite(GameObject obj)
-    {
-        return obj.GetComponent<SpriteRenderer>().sprite.name;
-    }
-
     static int Score
     {
         get { return Get<CleanlinessBar>("Cleanliness Score").Score; }

@@ -29,16 +29,11 @@ public class LevelTests : Play
         PlayerPrefs.SetInt("Stars3", 2);
         Start("PestLvl");
         Do("press Skip", "press Trash Btn", "click 2 1");
-        string[] spots = { "-3 2", "-3 -2", "3 2", "3 -2" };
-        Do(spots.SelectMany((spot, i) => new[] { i < 2 ? "press Food Bowl Btn" : "press Water Bowl Btn", "click " + spot }).ToArray());
+        Do("press Food Bowl Btn", "click -3 2", "press Food Bowl Btn", "click -3 -2", "press Water Bowl Btn", "click 3 2", "press Water Bowl Btn", "click 3 -2");
         CatCountAndSpawner spawner = Get<CatCountAndSpawner>("EventManager");
         for (int i = 0; i < 120 && !spawner.catsHaveBeenFed; i++)
         {
-            // Fill whatever stands empty, as a player would.
-            foreach (string spot in spots.Where((spot, j) => Tagged(j < 2 ? "FoodBowl" : "WaterBowl").Any(b => At(b) == spot && b.layer == 0)).ToList())
-            {
-                Do(spot.StartsWith("-") ? "press Food Btn" : "press Water Btn", "click " + spot);
-            }
+            FillEmptyBowls();
             Do("wait 1");
         }
         Do("wait 6");
@@ -57,10 +52,7 @@ public class LevelTests : Play
         CatCountAndSpawner spawner = Get<CatCountAndSpawner>("EventManager");
         for (int i = 0; i < 120 && spawner.catsFed < 2; i++)
         {
-            foreach (GameObject bowl in Tagged("FoodBowl").Concat(Tagged("WaterBowl")).Where(b => b.layer == 0).ToList())
-            {
-                Do(bowl.CompareTag("FoodBowl") ? "press Food Btn" : "press Water Btn", "click " + At(bowl));
-            }
+            FillEmptyBowls();
             Do("wait 1");
         }
         Assert.Equal(99999, spawner.interval);

@@ -43,6 +43,20 @@ public abstract class Play
         return $"{obj.transform.position.x.ToString(System.Globalization.CultureInfo.InvariantCulture)} {obj.transform.position.y.ToString(System.Globalization.CultureInfo.InvariantCulture)}";
     }
 
+    protected static string Sprite(GameObject obj)
+    {
+        return obj.GetComponent<SpriteRenderer>().sprite.name;
+    }
+
+    // Fills each placed bowl that stands empty, as a player would.
+    protected static void FillEmptyBowls()
+    {
+        foreach (GameObject bowl in Tagged("FoodBowl").Concat(Tagged("WaterBowl")).Where(b => b.layer == 0).ToList())
+        {
+            Do(bowl.CompareTag("FoodBowl") ? "press Food Btn" : "press Water Btn", "click " + At(bowl));
+        }
+    }
+
     protected void NoExceptions()
     {
         Assert.Equal(exceptions, Engine.Exceptions);

@@ -5,11 +5,6 @@ using Xunit;
 
 public class ToolTests : Play
 {
-    static string Sprite(GameObject obj)
-    {
-        return obj.GetComponent<SpriteRenderer>().sprite.name;
-    }
-
     [Fact]
     public void BowlsArePlacedOnFreeFloorOnly()
     {
