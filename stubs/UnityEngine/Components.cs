@@ -82,13 +82,7 @@ namespace UnityEngine
         public Vector2 size = new Vector2(1, 1);
         public Vector2 offset;
 
-        // The box at the position plus offset; scale is ignored.
-        internal bool Contains(Vector2 point)
-        {
-            Vector2 centre = (Vector2)transform.position + offset;
-            return Math.Abs(point.x - centre.x) <= size.x / 2 && Math.Abs(point.y - centre.y) <= size.y / 2;
-        }
-
+        // From the box at the position plus offset (scale is ignored); 0 on or inside it.
         internal float Distance(Vector2 point)
         {
             Vector2 centre = (Vector2)transform.position + offset;
@@ -125,7 +119,7 @@ namespace UnityEngine
         // one made last.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
-            Collider2D hit = Colliders().Where(c => c.Contains(origin)).Reverse().OrderBy(c => c.transform.position.z).FirstOrDefault();
+            Collider2D hit = Colliders().Where(c => c.Distance(origin) == 0).Reverse().OrderBy(c => c.transform.position.z).FirstOrDefault();
             return new RaycastHit2D { collider = hit };
         }
 

@@ -176,7 +176,7 @@ namespace UnityEngine
 
         static IEnumerable<Component> Live()
         {
-            return components.Where(c => !c.destroyed).ToList();
+            return components.Where(c => !c.destroyed);
         }
 
         static bool Runs(Behaviour behaviour)
