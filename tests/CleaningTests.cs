@@ -57,8 +57,9 @@ public class CleaningTests : Play
         Assert.Equal("contaminatedPublicFoodBowl", Sprite(food));
         Do("wait 20");
         Assert.Equal(("Pests", "PestsFoodBowl"), (food.tag, Sprite(food)));
-        // The first press of the broom, the tool id it starts on, puts it down again.
-        Do("press Swap Btn", "press Broom Btn", "press Broom Btn", "click -3 0");
+        Do("press Swap Btn", "press Broom Btn");
+        Assert.Equal(0.5f, Get<Image>("Broom Btn").color.r);
+        Do("click -3 0");
         Assert.Equal(("Pests", "PestsFoodBowl"), (food.tag, Sprite(food)));
         NoExceptions();
     }
