@@ -49,6 +49,7 @@ public class TutorialTests : Play
         Do("press Close Tutorial", "wait 3.1");
         Assert.Empty(Tagged("Cat"));
         Do("press Skip", "wait 2.1");
+        Assert.Null(GameObject.Find("Skip Tutorial"));
         Assert.True(Interactable("Food Btn") && Interactable("Pause Btn"));
         Assert.True(Get<Clock>("Timer").enabled);
         NoExceptions();
