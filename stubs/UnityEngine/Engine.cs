@@ -124,13 +124,16 @@ namespace UnityEngine
                 Guard(button.onClick.Invoke);
             }
             SendAll("Update");
+            // One stopped or finished earlier in the pass does not resume; the stopped ones go
+            // together at its end.
             foreach (Coroutine coroutine in coroutines.ToList())
             {
-                if (coroutines.Contains(coroutine) && coroutine.resumeFrame < frames && coroutine.resumeAt <= time + 1e-6)
+                if (!coroutine.stopped && coroutine.resumeFrame < frames && coroutine.resumeAt <= time + 1e-6)
                 {
                     Resume(coroutine);
                 }
             }
+            coroutines.RemoveAll(c => c.stopped);
             foreach (Object obj in destroyQueue.ToList())
             {
                 Remove(obj);
@@ -269,12 +272,20 @@ namespace UnityEngine
             Guard(() => more = coroutine.routine.MoveNext());
             if (!more)
             {
-                coroutines.Remove(coroutine);
+                coroutine.stopped = true;
                 return;
             }
             WaitForSeconds wait = coroutine.routine.Current as WaitForSeconds;
             coroutine.resumeAt = time + (wait != null ? wait.seconds : 0);
             coroutine.resumeFrame = frames;
+        }
+
+        internal static void Stop(Func<Coroutine, bool> which)
+        {
+            foreach (Coroutine coroutine in coroutines.Where(which))
+            {
+                coroutine.stopped = true;
+            }
         }
 
         internal static void Attach(GameObject obj, Component component)
@@ -328,7 +339,7 @@ namespace UnityEngine
                 }
                 else
                 {
-                    coroutines.RemoveAll(c => c.owner.gameObject == child);
+                    Stop(c => c.owner.gameObject == child);
                 }
             }
         }
@@ -365,7 +376,7 @@ namespace UnityEngine
                 component.destroyed = true;
                 components.Remove(component);
                 component.gameObject.components.Remove(component);
-                coroutines.RemoveAll(c => c.owner == component);
+                Stop(c => c.owner == component);
             }
         }
 

@@ -211,7 +211,7 @@ namespace UnityEngine
 
         public void StopAllCoroutines()
         {
-            Engine.coroutines.RemoveAll(c => c.owner == this);
+            Engine.Stop(c => c.owner == this);
         }
     }
 
@@ -221,6 +221,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal double resumeAt;
         internal int resumeFrame;
+        internal bool stopped;
     }
 
     public sealed class WaitForSeconds
