@@ -119,11 +119,11 @@ public static class Program
                 }
                 if (image != null)
                 {
-                    shown.Append((image.sprite != null ? " sprite=" + image.sprite.name : "") + " fill=" + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+                    shown.Append((image.sprite != null ? " sprite=" + image.sprite.name : "") + " fill=" + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + Colour(image.color));
                 }
                 if (label != null)
                 {
-                    shown.Append($" text=\"{label.text}\"");
+                    shown.Append($" text=\"{label.text}\"" + Colour(label.color));
                 }
                 if (button != null)
                 {
@@ -137,5 +137,11 @@ public static class Program
             }
         }
         return shown.ToString();
+    }
+
+    // An Image's or a text's colour, where it isn't white.
+    static string Colour(Color color)
+    {
+        return color.Equals(Color.white) ? "" : string.Format(CultureInfo.InvariantCulture, " color=({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", color.r, color.g, color.b, color.a);
     }
 }

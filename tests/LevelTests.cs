@@ -1,6 +1,5 @@
 // Jobs 20, 21, 25 and 26: the level clock, stars and saved progress, endless waves, people.
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,10 +11,9 @@ public class LevelTests : Play
     {
         Start("PedestrianMain");
         Do("wait 100");
-        Assert.Equal("80", Get<TextMeshProUGUI>("Timer/Time").text);
-        Assert.Equal(Color.white, Get<TextMeshProUGUI>("Timer/Time").color);
+        Assert.EndsWith("text=\"80\"\n", Do("show Timer/Time"));
         Do("wait 71");
-        Assert.Equal(Color.red, Get<TextMeshProUGUI>("Timer/Time").color);
+        Assert.EndsWith("text=\"9\" color=(1, 0, 0, 1)\n", Do("show Timer/Time"));
         Assert.Null(GameObject.Find("Lose Screen"));
         Do("wait 9.1");
         Assert.NotNull(GameObject.Find("Lose Screen"));
