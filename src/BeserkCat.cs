@@ -73,6 +73,7 @@ public class BeserkCat : MonoBehaviour
 
         catSpriteRenderer.sprite = GlobalSpriteStorage.beserkingCat;
         catMovement.destination = target.transform;
+        catMovement.aiSetter.target = target.transform;
         // Setting LocationSecured keeps CatMovement's FixedUpdate steering toward the person.
         catMovement.LocationSecured = true;
         isBeserk = true;

@@ -100,7 +100,10 @@ public class CatTests : Play
         Assert.Equal("beserkCat", cat.GetComponent<SpriteRenderer>().sprite.name);
         Transform first = cat.GetComponent<CatMovement>().destination;
         Assert.Equal("Person", first.gameObject.tag);
-        Do("wait 7");
+        Vector3 from = cat.transform.position;
+        Do("wait 0.5");
+        Assert.True(Vector3.Distance(cat.transform.position, first.position) < Vector3.Distance(from, first.position) - 0.5f);
+        Do("wait 6.5");
         Transform next = cat.GetComponent<CatMovement>().destination;
         Assert.True(first == null);
         Assert.True(next != null && next.CompareTag("Person"));
