@@ -61,6 +61,8 @@ public static class Program
                 {
                     return refused + "\n";
                 }
+                // Down for a frame, then released.
+                Engine.Frame();
                 Engine.Frame();
                 return "";
             case "click":

@@ -21,6 +21,7 @@ namespace UnityEngine
         internal static readonly List<(string name, Action setup)> scenes = new List<(string, Action)>();
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         static readonly List<Button> presses = new List<Button>();
+        static readonly List<Button> held = new List<Button>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static bool loading;
@@ -65,9 +66,10 @@ namespace UnityEngine
             keys.Add(key);
         }
 
-        // Selects the active, enabled, interactable button whose path ends with the name; its
-        // onClick runs in the next frame, after the fixed step and before the Updates, as on a
-        // release. Returns null, or why it could not.
+        // Selects the active, enabled, interactable button whose path ends with the name. It is
+        // held down for the next frame, whose Updates see it selected, and released in the one
+        // after: its onClick runs there after the fixed step and before the Updates. Returns
+        // null, or why it could not.
         public static string Press(string name)
         {
             Button button = objects.Where(g => g.activeInHierarchy && ("/" + Path(g)).EndsWith("/" + name)).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b);
@@ -83,7 +85,7 @@ namespace UnityEngine
             {
                 EventSystem.current.SetSelectedGameObject(button.gameObject);
             }
-            presses.Add(button);
+            held.Add(button);
             return null;
         }
 
@@ -141,6 +143,8 @@ namespace UnityEngine
             destroyQueue.Clear();
             mouseDown = false;
             keys.Clear();
+            presses.AddRange(held);
+            held.Clear();
         }
 
         static void LoadPending()
@@ -166,6 +170,7 @@ namespace UnityEngine
             coroutines.Clear();
             destroyQueue.Clear();
             presses.Clear();
+            held.Clear();
             touching.Clear();
             sceneIndex = index;
             loading = true;
