@@ -36,7 +36,7 @@ public class ItemBar : MonoBehaviour
     {
 
     }
-    void FixedUpdate(){
+    void Update(){
         // Get the position of the mouse on the screen (top left is 0x0, increase as you move down and to the right) in  screenToWorldPoint, which converts it into a position on the screen in a 2d rather than screen point.
         Vector2 raycastOrigin = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         //Shoots a ray to check if any objects is at this position.
@@ -49,7 +49,8 @@ public class ItemBar : MonoBehaviour
         selectedItem.transform.position += Vector3.up/2;
         selectedItem.GetComponent<Animator>().SetBool("AnimActive", true);
         // The selection state is cleared only after the animation. Until then the held state stays
-        // set, so no new item is picked up.
+        // set, so no new item is picked up, and clicked keeps the item still and takes no click.
+        clicked = true;
         yield return new WaitForSeconds(1.5f);
         selectedObject = null;
         Destroy(selectedItem);
@@ -57,8 +58,8 @@ public class ItemBar : MonoBehaviour
         clicked = false;
     }
     public void OnObjectClick(RaycastHit2D hit, Vector2 raycastOrigin){
-        if (selectedObject != null){
-            // While something is held, the spawned copy follows the cursor every physics step.
+        if (selectedObject != null && !clicked){
+            // While something is held, the spawned copy follows the cursor every frame.
             selectedItem.transform.position = raycastOrigin;
             if(Input.GetMouseButtonDown(0)){ //check for if there is something there to do the placement function
                 Debug.Log("Clicking");

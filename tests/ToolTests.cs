@@ -81,9 +81,15 @@ public class ToolTests : Play
         Do("wait 5.1", "press Item Food Bowl", "click -3 0", "wait 0.1");
         GameObject bowl = Tagged("FoodBowl").Single();
         Assert.Equal("-3 0", At(bowl));
-        Do("press Item Food", "click -3 0", "wait 2");
+        Do("press Item Food Bowl", "click 3 0", "wait 0.1");
+        GameObject other = Tagged("FoodBowl").Single(b => At(b) == "3 0");
+        Do("press Item Food", "click -3 0", "wait 0.3");
+        // While the bag pours it stays lifted, and a second click fills no other bowl.
+        Assert.Equal("-3 0.5", At(GameObject.Find("FoodBag(Clone)")));
+        Do("click 3 0", "wait 2");
         Assert.Equal("filledFoodBowl", Sprite(bowl));
         Assert.True(bowl.CompareTag("filledFoodBowls") || bowl.layer == LayerMask.NameToLayer("selected"));
+        Assert.Equal(("FoodBowl", "FoodBowl"), (Sprite(other), other.tag));
         NoExceptions();
     }
 }
