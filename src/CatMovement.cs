@@ -172,7 +172,7 @@ public class CatMovement : MonoBehaviour
     /// </summary>
     public void EatAndDrink()
     {
-        if (Vector2.Distance(transform.position, destination.position) <= 0.3f && destination != exit)
+        if (Vector2.Distance(transform.position, destination.position) <= 0.3f && destination != exit && destination != exit2)
         {
             if (destination.name == "Left")
             {
@@ -284,7 +284,8 @@ public class CatMovement : MonoBehaviour
 
             // Set first filled bow in array to destination
             destination = filledBowls[0].transform;
-            float shortestDis = Vector2.Distance(transform.position, filledBowls[0].transform.position);
+            // The loop weighs the first bowl too, so a reserved or unneeded first bowl is passed over.
+            float shortestDis = float.MaxValue;
 
             // Loop through list and find closest valid one
             foreach (GameObject compareFilledBowl in filledBowls)
@@ -369,6 +370,7 @@ public class CatMovement : MonoBehaviour
                             // Releases the reservation so that another cat with a route can take
                             // the bowl.
                             destination.transform.parent.gameObject.layer = LayerMask.NameToLayer("Default");
+                            destination = null;
                             catAnimator.SetBool("Idle", true);
                         }
                     }

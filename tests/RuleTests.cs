@@ -83,6 +83,10 @@ public class RuleTests : Play
         Obstacle(cat.destination.position.x, 0, 1, 1);
         cat.ChooseDestination();
         Assert.Equal((side == "Left" ? "Right" : "Left", "2 0"), (cat.destination.name, At(cat.destination.parent.gameObject)));
+        // With both sides walled off, nothing is reachable: the cat starts to starve.
+        Obstacle(cat.destination.position.x, 0, 1, 1);
+        cat.ChooseDestination();
+        Assert.True(cat.destination == null && cat.hungerAndthirst.starveAndThirst);
         cat.hasCatAte = cat.hasCatDrank = true;
         Obstacle(-9, -3, 1, 1);
         cat.ChooseDestination();
