@@ -15,6 +15,7 @@ public class BeserkCat : MonoBehaviour
 
     [Header("Beserk Conditions")]
     public float timeUntilBeserk;
+    float beserkDelay;
     public bool isBeserk;
 
     // Start is called before the first frame update
@@ -22,13 +23,14 @@ public class BeserkCat : MonoBehaviour
     {
         catSpriteRenderer = GetComponent<SpriteRenderer>();
         catMovement = GetComponent<CatMovement>();
+        beserkDelay = timeUntilBeserk;
     }
 
     // Update is called once per frame
     void Update()
     {
         // The countdown only runs while the cat is idle, not eating or drinking, and has had
-        // neither food nor water; otherwise it resets to zero.
+        // neither food nor water; otherwise it resets to its starting delay.
         if (!catMovement.LocationSecured && !isBeserk && !anim.GetBool("Eating") && !anim.GetBool("Drinking") && !catMovement.hasCatAte && !catMovement.hasCatDrank)
         {
             if ((hungerAndThirst.thirstImage.fillAmount <= 0) || (hungerAndThirst.hungerImage.fillAmount <= 0))
@@ -45,7 +47,7 @@ public class BeserkCat : MonoBehaviour
         }
         else
         {
-            timeUntilBeserk = 0;
+            timeUntilBeserk = beserkDelay;
         }
 
         if (isBeserk == true && target == null)
