@@ -79,7 +79,7 @@ public class Cleaning : MonoBehaviour
                 string bowlName = hit.collider.gameObject.name;
 
                 //Extra switch case to ensure the bowls cant be cleaned with the wrong tool
-                if (foodBowl != null && foodBowl.sprite == GlobalSpriteStorage.halfEmptyWaterBowl && hit.collider.gameObject.layer != LayerMask.NameToLayer("selected"))
+                if (ActiveToolID == 2 && foodBowl != null && foodBowl.sprite == GlobalSpriteStorage.halfEmptyWaterBowl && hit.collider.gameObject.layer != LayerMask.NameToLayer("selected"))
                 {
                     // DrainCleaning hides the bowl for a second, so the sprite, layer and tag
                     // below are set while it is inactive and show when it reappears.

@@ -42,6 +42,17 @@ public class CleaningTests : Play
         Do("press Broom Btn", "click -3 0");
         Assert.Equal(("FoodBowl", "FoodBowl", 0), (Sprite(food), food.tag, food.layer));
         Assert.Equal(score + 100, Score);
+        // A half-empty water bowl is drained by the drain alone.
+        GameObject water = GameObject.Find("WaterBowl(Clone)");
+        for (int i = 0; i < 60 && Sprite(water) != "HalfWaterBowl"; i++)
+        {
+            FillEmptyBowls();
+            Do("wait 1");
+        }
+        Do("press Broom Btn", "click 3 0", "wait 1.1");
+        Assert.Equal("HalfWaterBowl", Sprite(water));
+        Do("press Drain Btn", "click 3 0", "wait 1.1");
+        Assert.Equal(("WaterBowl", "WaterBowl"), (Sprite(water), water.tag));
         NoExceptions();
     }
 
