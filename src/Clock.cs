@@ -76,8 +76,8 @@ public class Clock : MonoBehaviour
                 winOrLose.Lose();
             }
             
-            //if the cat count is > goal, win
-            else if (timePassed >= levelDurationSec && catCount.catsHaveBeenFed == true)
+            //if the cat count is > goal and the bar is at least 50%, win
+            else if (timePassed >= levelDurationSec && catCount.catsHaveBeenFed == true && cleaninessBar.cleanlinessImage.fillAmount >= 0.5f)
             {
                 winOrLose.Win();
             }
