@@ -97,9 +97,9 @@ public class WinOrLose : MonoBehaviour
             starsObtained = 3;
         }
         int previousBest = PlayerPrefs.GetInt(StarsKey + level.ToString(),0);
-            // Writes this run's count under the same key format that LevelManagerAndTutorial reads
+            // Keeps the best count under the same key format that LevelManagerAndTutorial reads
             // to unlock levels.
-            PlayerPrefs.SetInt(StarsKey + level.ToString(), starsObtained);
+            PlayerPrefs.SetInt(StarsKey + level.ToString(), Mathf.Max(previousBest, starsObtained));
         if (starsObtained <= 0){
             Debug.Log("os");
             Lose();

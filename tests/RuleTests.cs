@@ -21,7 +21,8 @@ public class RuleTests : Play
     [Fact]
     public void StarsFollowTheBarAndUnderHalfLoses()
     {
-        foreach ((float fill, int stars) in new[] { (0.49f, 0), (0.5f, 1), (0.74f, 1), (0.75f, 2), (0.99f, 2), (1f, 3) })
+        // The last run, with fewer stars, keeps the best saved.
+        foreach ((float fill, int stars, int best) in new[] { (0.49f, 0, 0), (0.5f, 1, 1), (0.74f, 1, 1), (0.75f, 2, 2), (0.99f, 2, 2), (1f, 3, 3), (0.5f, 1, 3) })
         {
             Start("PedestrianMain");
             Get<Image>("Cleanliness Score/Bar").fillAmount = fill;
@@ -29,7 +30,8 @@ public class RuleTests : Play
             spawner.catsFed = spawner.numOfCatsToFeed;
             spawner.UpdateCatCount();
             Do("wait 5.1");
-            Assert.Equal(stars, PlayerPrefs.GetInt("Stars4"));
+            Assert.Equal(best, PlayerPrefs.GetInt("Stars4"));
+            Assert.Equal(stars, GameObject.Find("Stars").GetComponentsInChildren<Image>().Count(s => s.color.r == 1));
             Assert.Equal(stars > 0, GameObject.Find("Win Screen") != null);
             Assert.Equal(stars == 0, GameObject.Find("Lose Screen") != null);
         }
