@@ -96,15 +96,15 @@ public class CleanlinessBar : MonoBehaviour
         //Add to the score real time
         if (int.Parse(ScoreCount.text) < Score)
         {
-            // The displayed score can overshoot if Score is not a multiple of ScoreIncreaseRate
-            // away; the next frame then steps back.
-            ScoreCount.text = (int.Parse(ScoreCount.text) + ScoreIncreaseRate).ToString("0");
+            // A step stops at Score, so the displayed score settles on it even when Score is not a
+            // multiple of ScoreIncreaseRate away.
+            ScoreCount.text = Mathf.Min(int.Parse(ScoreCount.text) + ScoreIncreaseRate, Score).ToString("0");
         }
 
         //Remove some score points over time
         else
         {
-            ScoreCount.text = (int.Parse(ScoreCount.text) - ScoreIncreaseRate).ToString("0");
+            ScoreCount.text = Mathf.Max(int.Parse(ScoreCount.text) - ScoreIncreaseRate, Score).ToString("0");
         }
 
 

@@ -111,6 +111,11 @@ public class RuleTests : Play
         Do("wait 0.1");
         Assert.NotNull(GameObject.Find("Lose Screen"));
         Assert.Equal(0, Time.timeScale);
+        // A penalty of 75 is no multiple of the text's step: the text still settles on the score.
+        bar.modifier = 25;
+        bar.ReduceScore();
+        Do("wait 3");
+        Assert.Equal("-1075", Get<TMPro.TextMeshProUGUI>("Cleanliness Score/Score").text);
         NoExceptions();
     }
 
