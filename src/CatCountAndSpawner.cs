@@ -59,13 +59,14 @@ public class CatCountAndSpawner : MonoBehaviour
         // Only an endless level ramps difficulty, using counts taken before this cat is added.
         if (endless != null)
         {
+            // AddCat lowers the count again, so each step raises the modifier to its level once.
             if (CurrentCatsSpawned == 25)
             {
-                score.GetComponent<CleanlinessBar>().modifier += 25;
+                score.GetComponent<CleanlinessBar>().modifier = Mathf.Max(score.GetComponent<CleanlinessBar>().modifier, 25);
             }
             if (CurrentCatsSpawned == 50)
             {
-                score.GetComponent<CleanlinessBar>().modifier += 25;
+                score.GetComponent<CleanlinessBar>().modifier = Mathf.Max(score.GetComponent<CleanlinessBar>().modifier, 50);
             }
             if (CurrentCatsSpawned == 100)
             {

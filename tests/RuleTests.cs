@@ -134,6 +134,12 @@ public class RuleTests : Play
             spawner.SpawnCat();
             Assert.Equal(odds, GameObject.Find("Cats Parent").GetComponentsInChildren<CatMovement>().Last().MessOdds);
         }
+        // The 25th cat raises the penalty modifier once, though an unfed cat brings the count back.
+        spawner.CurrentCatsSpawned = 25;
+        spawner.SpawnCat();
+        spawner.AddCat();
+        spawner.SpawnCat();
+        Assert.Equal(25, Get<CleanlinessBar>("Cleanliness Score").modifier);
         NoExceptions();
     }
 }
