@@ -14,7 +14,7 @@ public class PeopleSpawner : MonoBehaviour
     {
         timer +=Time.deltaTime;
         // Resetting to zero drops the overshoot, so spawns come at least interval seconds apart.
-        if (timer >= interval){
+        if (timer >= interval && CurrentPeopleSpawned < MaxPeopleSpawned){
             timer = 0f;
             int randomSpawnLocation = Random.Range(0, spawnLocations.Length);
             Transform spawnLocation = spawnLocations[randomSpawnLocation];
