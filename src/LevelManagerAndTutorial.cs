@@ -66,13 +66,13 @@ public class LevelManagerAndTutorial : PauseSystem
     }
     public void ToGameLevel(int levelID){
         Debug.Log("Button Pressed");
-        // Restores time first, because this is called from paused menus and a frozen timescale
-        // would carry into the loaded scene.
-        Time.timeScale = 1f;
         // Level IDs 0 to 4 map to the scene names below. An unlocked ID outside that range only
         // logs an error.
         if (checkNumberOfStarsForNextLevel(levelID))
         {
+            // Restores time first, because this is called from paused menus and a frozen timescale
+            // would carry into the loaded scene. A locked level leaves time as it was.
+            Time.timeScale = 1f;
             switch(levelID){
                 case 0:
                     SceneManager.LoadScene("TutorialLvl");
