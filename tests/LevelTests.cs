@@ -21,10 +21,7 @@ public class LevelTests : Play
         // The goal is met just before the end, but under half the bar: still a loss.
         Start("PedestrianMain");
         Do("wait 177");
-        Get<Image>("Cleanliness Score/Bar").fillAmount = 0.4f;
-        CatCountAndSpawner spawner = Get<CatCountAndSpawner>("EventManager");
-        spawner.catsFed = spawner.numOfCatsToFeed;
-        spawner.UpdateCatCount();
+        MeetTheGoal(0.4f);
         Do("wait 3.1");
         Assert.NotNull(GameObject.Find("Lose Screen"));
         Assert.Null(GameObject.Find("Win Screen"));

@@ -57,6 +57,15 @@ public abstract class Play
         }
     }
 
+    // Meets the level's feed goal with the cleanliness bar at the given fill.
+    protected static void MeetTheGoal(float fill)
+    {
+        Get<UnityEngine.UI.Image>("Cleanliness Score/Bar").fillAmount = fill;
+        CatCountAndSpawner spawner = Get<CatCountAndSpawner>("EventManager");
+        spawner.catsFed = spawner.numOfCatsToFeed;
+        spawner.UpdateCatCount();
+    }
+
     protected void NoExceptions()
     {
         Assert.Equal(exceptions, Engine.Exceptions);

@@ -25,10 +25,7 @@ public class RuleTests : Play
         foreach ((float fill, int stars, int best) in new[] { (0.49f, 0, 0), (0.5f, 1, 1), (0.74f, 1, 1), (0.75f, 2, 2), (0.99f, 2, 2), (1f, 3, 3), (0.5f, 1, 3) })
         {
             Start("PedestrianMain");
-            Get<Image>("Cleanliness Score/Bar").fillAmount = fill;
-            CatCountAndSpawner spawner = Get<CatCountAndSpawner>("EventManager");
-            spawner.catsFed = spawner.numOfCatsToFeed;
-            spawner.UpdateCatCount();
+            MeetTheGoal(fill);
             Do("wait 5.1");
             Assert.Equal(best, PlayerPrefs.GetInt("Stars4"));
             Assert.Equal(stars, GameObject.Find("Stars").GetComponentsInChildren<Image>().Count(s => s.color.r == 1));
