@@ -73,28 +73,28 @@ public class Cleaning : MonoBehaviour
             // Check if anything was hit
             if (hit.collider != null)
             {
-                SpriteRenderer foodBowl = hit.collider.gameObject.GetComponent<SpriteRenderer>();
-                GameObject bowlSprite = hit.collider.gameObject;
+                SpriteRenderer bowlRenderer = hit.collider.gameObject.GetComponent<SpriteRenderer>();
+                GameObject bowl = hit.collider.gameObject;
 
                 string bowlName = hit.collider.gameObject.name;
 
                 //Extra switch case to ensure the bowls cant be cleaned with the wrong tool
-                if (ActiveToolID == 2 && foodBowl != null && foodBowl.sprite == GlobalSpriteStorage.halfEmptyWaterBowl && hit.collider.gameObject.layer != LayerMask.NameToLayer("selected"))
+                if (ActiveToolID == 2 && bowlRenderer != null && bowlRenderer.sprite == GlobalSpriteStorage.halfEmptyWaterBowl && hit.collider.gameObject.layer != LayerMask.NameToLayer("selected"))
                 {
                     // DrainCleaning hides the bowl for a second, so the sprite, layer and tag
                     // below are set while it is inactive and show when it reappears.
-                    StartCoroutine(DrainCleaning(bowlSprite)); //cleaning animation; 
+                    StartCoroutine(DrainCleaning(bowl)); //cleaning animation; 
 
                     //set the layer to detectable; and default tagss
-                    bowlSprite.layer = LayerMask.NameToLayer("Default");
-                    foodBowl.sprite = GlobalSpriteStorage.emptyWaterBowl;
-                    bowlSprite.tag = "WaterBowl";
-                    PestAttraction pestsArrival123 = bowlSprite.GetComponent<PestAttraction>();
+                    bowl.layer = LayerMask.NameToLayer("Default");
+                    bowlRenderer.sprite = GlobalSpriteStorage.emptyWaterBowl;
+                    bowl.tag = "WaterBowl";
+                    PestAttraction pests = bowl.GetComponent<PestAttraction>();
 
                     //check if correct bowl is cleaned, then change pests arrival to false
-                    if (pestsArrival123 != null)
+                    if (pests != null)
                     {
-                        pestsArrival123.pestArrival = false;
+                        pests.pestArrival = false;
                     }
 
                     CleaningToolSelected = false;
@@ -126,14 +126,14 @@ public class Cleaning : MonoBehaviour
                             //only proceed if the hit object is a food bowl
                             if (bowlName.Contains("FoodBowl") && !hit.collider.CompareTag("Pests"))
                             {
-                                StartCoroutine(BroomCleaning(bowlSprite)); //cleaning animation                                                                           
-                                bowlSprite.layer = LayerMask.NameToLayer("Default");
-                                foodBowl.sprite = GlobalSpriteStorage.emptyFoodBowl;
-                                bowlSprite.tag = "FoodBowl";
-                                PestAttraction pestsArrival = bowlSprite.GetComponent<PestAttraction>();
-                                if (pestsArrival != null)
+                                StartCoroutine(BroomCleaning(bowl)); //cleaning animation                                                                           
+                                bowl.layer = LayerMask.NameToLayer("Default");
+                                bowlRenderer.sprite = GlobalSpriteStorage.emptyFoodBowl;
+                                bowl.tag = "FoodBowl";
+                                PestAttraction pests = bowl.GetComponent<PestAttraction>();
+                                if (pests != null)
                                 {
-                                    pestsArrival.pestArrival = false;
+                                    pests.pestArrival = false;
                                 }
                                 cleaningBar.CleaningAddScore();
                             }
@@ -142,7 +142,7 @@ public class Cleaning : MonoBehaviour
                         case 1:
                             if (bowlName.Contains("Poop") && !hit.collider.CompareTag("Pests"))
                             {
-                                StartCoroutine(PoopCleaning(bowlSprite)); //cleaning animation    
+                                StartCoroutine(PoopCleaning(bowl)); //cleaning animation    
                                 // The poop is destroyed at once; the animation coroutine only uses
                                 // its position, read before the destroy.
                                 Destroy(hit.collider.gameObject);
@@ -154,18 +154,18 @@ public class Cleaning : MonoBehaviour
 
                             if (bowlName.Contains("WaterBowl") && !hit.collider.CompareTag("Pests"))
                             {
-                                StartCoroutine(DrainCleaning(bowlSprite)); //cleaning animation; 
+                                StartCoroutine(DrainCleaning(bowl)); //cleaning animation; 
 
                                 //set the layer to detectable; and default tagss
-                                bowlSprite.layer = LayerMask.NameToLayer("Default");
-                                foodBowl.sprite = GlobalSpriteStorage.emptyWaterBowl;
-                                bowlSprite.tag = "WaterBowl";
-                                PestAttraction pestsArrival1 = bowlSprite.GetComponent<PestAttraction>();
+                                bowl.layer = LayerMask.NameToLayer("Default");
+                                bowlRenderer.sprite = GlobalSpriteStorage.emptyWaterBowl;
+                                bowl.tag = "WaterBowl";
+                                PestAttraction pests = bowl.GetComponent<PestAttraction>();
 
                                 //check if correct bowl is cleaned, then change pests arrival to false
-                                if (pestsArrival1 != null)
+                                if (pests != null)
                                 {
-                                    pestsArrival1.pestArrival = false;
+                                    pests.pestArrival = false;
                                 }
 
                                 cleaningBar.CleaningAddScore();
@@ -237,8 +237,8 @@ public class Cleaning : MonoBehaviour
             if (buttonImage != null)
             {
                 // Grey (0.5, 0.5, 0.5) marks the active tool.
-                Color yellow = new Color(0.5f, 0.5f, 0.5f);
-                buttonImage.color = yellow;
+                Color grey = new Color(0.5f, 0.5f, 0.5f);
+                buttonImage.color = grey;
                 btnOff = false;
             }
 
@@ -264,10 +264,8 @@ public class Cleaning : MonoBehaviour
 
     public IEnumerator BroomCleaning(GameObject bowl)
     {
-        var broomSprite = GlobalSpriteStorage.Broom;
-        GameObject newBroom;
         // The broom appears half a unit above the bowl for one second.
-        newBroom = Instantiate(broomSprite, bowl.transform.position + new Vector3(0, 1f / 2, 0), Quaternion.identity);
+        GameObject newBroom = Instantiate(GlobalSpriteStorage.Broom, bowl.transform.position + new Vector3(0, 1f / 2, 0), Quaternion.identity);
 
         yield return new WaitForSeconds(1f);
         Destroy(newBroom);
@@ -277,9 +275,7 @@ public class Cleaning : MonoBehaviour
 
     public IEnumerator PoopCleaning(GameObject poop)
     {
-        var broomPoopSprite = GlobalSpriteStorage.BroomPoop;
-        GameObject newBroomPoop;
-        newBroomPoop = Instantiate(broomPoopSprite, poop.transform.position, Quaternion.identity);
+        GameObject newBroomPoop = Instantiate(GlobalSpriteStorage.BroomPoop, poop.transform.position, Quaternion.identity);
 
         yield return new WaitForSeconds(1f);
         Destroy(newBroomPoop);
@@ -289,13 +285,11 @@ public class Cleaning : MonoBehaviour
 
     public IEnumerator DrainCleaning(GameObject stagnentWater)
     {
-        var drainSprite = GlobalSpriteStorage.Drain;
-        GameObject newDrain;
         stagnentWater.SetActive(false);
         // The drain appears one unit above the bowl.
         Vector3 vect = new Vector3(stagnentWater.transform.position.x, stagnentWater.transform.position.y + 1, stagnentWater.transform.position.z);
 
-        newDrain = Instantiate(drainSprite, vect, Quaternion.identity);
+        GameObject newDrain = Instantiate(GlobalSpriteStorage.Drain, vect, Quaternion.identity);
         yield return new WaitForSeconds(1f);
         Destroy(newDrain);
         stagnentWater.SetActive(true);
