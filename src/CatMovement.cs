@@ -63,20 +63,18 @@ public class CatMovement : MonoBehaviour
             scale.x *= -1;
             transform.localScale = scale;
         }
-        var myObject1 = GameObject.Find("CatExit");
-        var myObject2 = GameObject.Find("CatExit2");
-        if (myObject1 != null)
+        var exitObject = GameObject.Find("CatExit");
+        var exit2Object = GameObject.Find("CatExit2");
+        if (exitObject != null)
         {
-            exit = myObject1.transform;
+            exit = exitObject.transform;
         }
-        if (myObject2 != null)
+        if (exit2Object != null)
         {
-            exit2 = myObject2.transform;
+            exit2 = exit2Object.transform;
         }
-        var cleaninessScore = GameObject.Find("Cleanliness Score");
-        cleaninessBar = cleaninessScore.GetComponent<CleanlinessBar>();
-        var catCounter = GameObject.Find("EventManager");
-        catCount = catCounter.GetComponent<CatCountAndSpawner>();
+        cleaninessBar = GameObject.Find("Cleanliness Score").GetComponent<CleanlinessBar>();
+        catCount = GameObject.Find("EventManager").GetComponent<CatCountAndSpawner>();
         catAnimator.SetBool("Idle", true);
     }
 
@@ -189,9 +187,9 @@ public class CatMovement : MonoBehaviour
 
             // Destinations are the "Left" or "Right" child points, so the bowl itself is their
             // parent.
-            GameObject food = destination.gameObject.transform.parent.gameObject;
+            GameObject bowl = destination.gameObject.transform.parent.gameObject;
 
-            if (food.CompareTag("filledFoodBowls"))
+            if (bowl.CompareTag("filledFoodBowls"))
             {
                 if (!hasCatAte)
                 {
@@ -199,17 +197,17 @@ public class CatMovement : MonoBehaviour
                     // Clearing LocationSecured stops FixedUpdate from repeating this step while
                     // the coroutine runs.
                     LocationSecured = false;
-                    food.tag = "FoodBowl";
+                    bowl.tag = "FoodBowl";
                     transform.position = destination.position;
                     StartCoroutine(Eat());
                 }
             }
-            else if (food.CompareTag("filledWaterBowls"))
+            else if (bowl.CompareTag("filledWaterBowls"))
             {
                 if (!hasCatDrank)
                 {
                     LocationSecured = false;
-                    food.tag = "WaterBowl";
+                    bowl.tag = "WaterBowl";
                     transform.position = destination.position;
                     StartCoroutine(Drink());
                 }
@@ -330,10 +328,10 @@ public class CatMovement : MonoBehaviour
                     }
 
                     // Check if path possible
-                    NNConstraint threatConstraint = NNConstraint.Default;
-                    threatConstraint.constrainWalkability = false;
-                    GraphNode catNode = AstarPath.active.GetNearest(transform.position, threatConstraint).node;
-                    GraphNode destNode = AstarPath.active.GetNearest(destination.position, threatConstraint).node;
+                    NNConstraint constraint = NNConstraint.Default;
+                    constraint.constrainWalkability = false;
+                    GraphNode catNode = AstarPath.active.GetNearest(transform.position, constraint).node;
+                    GraphNode destNode = AstarPath.active.GetNearest(destination.position, constraint).node;
 
                     if (PathUtilities.IsPathPossible(catNode, destNode))
                     {
@@ -355,7 +353,7 @@ public class CatMovement : MonoBehaviour
                         }
                         Debug.Log(destination);
 
-                        destNode = AstarPath.active.GetNearest(destination.position, threatConstraint).node;
+                        destNode = AstarPath.active.GetNearest(destination.position, constraint).node;
                         if (PathUtilities.IsPathPossible(catNode, destNode))
                         {
                             Debug.Log("Path possible. Destination is: " + destination);
@@ -393,10 +391,10 @@ public class CatMovement : MonoBehaviour
             LocationSecured = true;
 
             // Check if path possible
-            NNConstraint threatConstraint = NNConstraint.Default;
-            threatConstraint.constrainWalkability = false;
-            GraphNode catNode = AstarPath.active.GetNearest(transform.position, threatConstraint).node;
-            GraphNode destNode = AstarPath.active.GetNearest(destination.position, threatConstraint).node;
+            NNConstraint constraint = NNConstraint.Default;
+            constraint.constrainWalkability = false;
+            GraphNode catNode = AstarPath.active.GetNearest(transform.position, constraint).node;
+            GraphNode destNode = AstarPath.active.GetNearest(destination.position, constraint).node;
             if (PathUtilities.IsPathPossible(catNode, destNode))
             {
                 aiSetter.target = destination;
@@ -405,7 +403,7 @@ public class CatMovement : MonoBehaviour
             else
             {
                 destination = exit2;
-                destNode = AstarPath.active.GetNearest(destination.position, threatConstraint).node;
+                destNode = AstarPath.active.GetNearest(destination.position, constraint).node;
                 if (PathUtilities.IsPathPossible(catNode, destNode))
                 {
                     aiSetter.target = destination;

@@ -172,11 +172,11 @@ public class HungerAndThirst : MonoBehaviour
             {
                 starveAndThirst = false;
                 catMovement.LocationSecured = true;
-                NNConstraint threatConstraint = NNConstraint.Default;
-                threatConstraint.constrainWalkability = false;
+                NNConstraint constraint = NNConstraint.Default;
+                constraint.constrainWalkability = false;
                 catMovement.destination = catMovement.exit;
-                GraphNode catNode = AstarPath.active.GetNearest(transform.position, threatConstraint).node;
-                GraphNode destinationNode = AstarPath.active.GetNearest(catMovement.destination.position, threatConstraint).node;
+                GraphNode catNode = AstarPath.active.GetNearest(transform.position, constraint).node;
+                GraphNode destinationNode = AstarPath.active.GetNearest(catMovement.destination.position, constraint).node;
 
                 if (PathUtilities.IsPathPossible(catNode, destinationNode))
                 {
@@ -189,7 +189,7 @@ public class HungerAndThirst : MonoBehaviour
                 else
                 {
                     catMovement.destination = catMovement.exit2;
-                    destinationNode = AstarPath.active.GetNearest(catMovement.destination.position, threatConstraint).node;
+                    destinationNode = AstarPath.active.GetNearest(catMovement.destination.position, constraint).node;
                     if (PathUtilities.IsPathPossible(catNode, destinationNode))
                     {
                         catMovement.aiSetter.target = catMovement.destination;
