@@ -68,8 +68,8 @@ public class HungerAndThirst : MonoBehaviour
             }
 
             //sets the hunger and thirst bar on the cat to display this random value
-            thirstImage.fillAmount = (thirst / 100 * 1);
-            hungerImage.fillAmount = (hunger / 100 * 1);
+            thirstImage.fillAmount = thirst / 100;
+            hungerImage.fillAmount = hunger / 100;
 
             catMovement.ChooseDestination();
 
@@ -126,12 +126,12 @@ public class HungerAndThirst : MonoBehaviour
             Timer += Time.deltaTime;
             // A TimeTaken of zero, when the need was 100, gives Infinity or NaN here. Clamp01 maps
             // Infinity to 1 and so ends the step.
-            float timeToEmptyBar = Mathf.Clamp01(Timer / TimeTaken);
+            float fillProgress = Mathf.Clamp01(Timer / TimeTaken);
             // The bar fills from its level at the start up to full over TimeTaken.
-            float value = Mathf.Lerp(currentFillAmount, 1, timeToEmptyBar);
+            float value = Mathf.Lerp(currentFillAmount, 1, fillProgress);
             hungerImage.fillAmount = value;
 
-            if (timeToEmptyBar >= 1)
+            if (fillProgress >= 1)
             {
                 ConsumingFood = false;
                 Timer = 0f;
@@ -141,11 +141,11 @@ public class HungerAndThirst : MonoBehaviour
         else if (ConsumingWater == true)
         {
             Timer += Time.deltaTime;
-            float timeToEmptyBar = Mathf.Clamp01(Timer / TimeTaken);
-            float value = Mathf.Lerp(currentFillAmount, 1, timeToEmptyBar);
+            float fillProgress = Mathf.Clamp01(Timer / TimeTaken);
+            float value = Mathf.Lerp(currentFillAmount, 1, fillProgress);
             thirstImage.fillAmount = value;
 
-            if (timeToEmptyBar >= 1)
+            if (fillProgress >= 1)
             {
                 ConsumingWater = false;
                 Timer = 0f;
