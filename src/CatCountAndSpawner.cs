@@ -74,8 +74,8 @@ public class CatCountAndSpawner : MonoBehaviour
             }
             // The mess chance scales from 1 in 5 at zero difficulty to 1 in 1 at full difficulty,
             // for example half difficulty gives 5 - 2 = 3.
-            float maxDifficulty = endless.Difficulty / endless.maxDifficulty;
-            int MessOdds = Mathf.RoundToInt(5f - (maxDifficulty * 4f));
+            float difficultyFraction = endless.Difficulty / endless.maxDifficulty;
+            int MessOdds = Mathf.RoundToInt(5f - (difficultyFraction * 4f));
             // Clamped to at least 1 so the value passed to Random.Range in Eat is never empty.
             catComponent.MessOdds = Mathf.Max(MessOdds, 1);
         }
