@@ -101,13 +101,13 @@ public class LevelManagerAndTutorial : PauseSystem
        
     }
     
-    private bool checkNumberOfStarsForNextLevel(int starsRequired)
+    private bool checkNumberOfStarsForNextLevel(int levelID)
     {
 
          // Load saved star count for the current level
-        int currentStars = PlayerPrefs.GetInt("Stars" + (starsRequired).ToString(), 0);
+        int currentStars = PlayerPrefs.GetInt("Stars" + levelID.ToString(), 0);
         Debug.Log("Total stars earned: " + currentStars);
-        if (starsRequired == 0)
+        if (levelID == 0)
         {
             return true;
         }
@@ -119,7 +119,6 @@ public class LevelManagerAndTutorial : PauseSystem
     }
     public void NextLevel(){
         Scene currentScene = SceneManager.GetActiveScene();
-        string sceneName = currentScene.name;
         // Uses the build index as the level ID. Build index 2 gives ToGameLevel(2), which checks
         // "Stars2" and loads PestLvl, so build order must match the IDs.
         int indexOfScene = currentScene.buildIndex;
