@@ -133,7 +133,6 @@ public class ItemBar : MonoBehaviour
             if (child.gameObject != listOfCats){
                 CatMovement catMovementScript = child.gameObject.GetComponent<CatMovement>();
                 HungerAndThirst hungerThirstScript = child.GetComponent<HungerAndThirst>();
-                BeserkCat scaredyCat = child.gameObject.GetComponent<BeserkCat>();
                 if (catMovementScript != null){
                     if (catMovementScript.destination != null){
                         Debug.Log(catMovementScript.LocationSecured + " " + catMovementScript.destination.gameObject.name);
