@@ -11,7 +11,7 @@ public class PersonMovement : MonoBehaviour
 
     void Start()
     {
-        RetreiveSpawnLocations();
+        RetrieveSpawnLocations();
         SetSpriteDirection();
 
     }
@@ -41,7 +41,7 @@ public class PersonMovement : MonoBehaviour
             transform.localScale = reversal;
         }
     }
-    void RetreiveSpawnLocations(){
+    void RetrieveSpawnLocations(){
         // Destinations are the children of the object tagged PersonSpawn.
         Transform spawnLocationsParent = GameObject.FindGameObjectWithTag("PersonSpawn").transform;
         int randomPick;

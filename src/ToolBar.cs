@@ -298,13 +298,13 @@ public class ToolBar : MonoBehaviour
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         mousePos = new Vector3(mousePos.x, mousePos.y, 0);
 
-        GameObject instantaited = Instantiate(InvalidPlacementTxt, mousePos, Quaternion.identity);
+        GameObject instantiated = Instantiate(InvalidPlacementTxt, mousePos, Quaternion.identity);
 
-        if (instantaited != null)
+        if (instantiated != null)
         {
-            instantaited.transform.SetParent(GameObject.Find("Invalid Text Parent").transform);
-            instantaited.transform.localScale = (Vector3.one);
-            instantaited.SetActive(true);
+            instantiated.transform.SetParent(GameObject.Find("Invalid Text Parent").transform);
+            instantiated.transform.localScale = (Vector3.one);
+            instantiated.SetActive(true);
         }
         else
         {
